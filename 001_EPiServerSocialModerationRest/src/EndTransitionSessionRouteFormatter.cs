@@ -1,0 +1,39 @@
+/*
+ * Builds the relative route for ending a transition session from a workflow string and a target
+ * string. Both are given to the constructor and stored for Build.
+ */
+using EPiServer.Social.Common.Rest;
+
+namespace EPiServer.Social.Moderation.Rest
+{
+    /// <summary>
+    /// Route formatter for ending a workflow transition session.
+    /// </summary>
+    public class EndTransitionSessionRouteFormatter : RouteFormatter
+    {
+        private string workflow;
+        private string target;
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="workflow">The string workflow.</param>
+        /// <param name="target">The string target.</param>
+        public EndTransitionSessionRouteFormatter(string workflow, string target)
+        {
+            this.workflow = workflow;
+            this.target = target;
+        }
+
+        /// <summary>
+        /// Build a route.
+        /// </summary>
+        /// <returns>The built route.</returns>
+        public override string Build()
+        {
+            // The two strings are joined exactly as stored: workflow "w1" with target "t1" gives
+            // "api/workflows/w1/sessions?target=t1".
+            return "api/workflows/" + workflow + "/sessions?target=" + target;
+        }
+    }
+}

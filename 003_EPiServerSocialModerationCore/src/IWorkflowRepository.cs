@@ -1,0 +1,151 @@
+using System.Threading.Tasks;
+using EPiServer.Social.Common;
+
+namespace EPiServer.Social.Moderation.Core
+{
+    /// <summary>
+    /// Represents the public API of a workflow repository.
+    /// </summary>
+    public interface IWorkflowRepository
+    {
+        /// <summary>
+        /// Add a workflow.
+        /// </summary>
+        /// <param name="workflow">The workflow to add.</param>
+        /// <returns>The added workflow.</returns>
+        Workflow Create(Workflow workflow);
+
+        /// <summary>
+        /// Add a workflow along with domain/application specific data.
+        /// </summary>
+        /// <typeparam name="TExtension">The type of the workflow extension.</typeparam>
+        /// <param name="workflow">The workflow to add.</param>
+        /// <param name="extension">The associated data to be stored with the workflow.</param>
+        /// <returns>The added workflow and stored domain/application specific data.</returns>
+        Composite<Workflow, TExtension> Create<TExtension>(Workflow workflow, TExtension extension) where TExtension : class;
+
+        /// <summary>
+        /// Delete a workflow.
+        /// </summary>
+        /// <param name="workflowId">The id of the workflow to delete.</param>
+        void Delete(WorkflowId workflowId);
+
+        /// <summary>
+        /// Gets a workflow.
+        /// </summary>
+        /// <param name="workflowId">The id of the workflow.</param>
+        /// <returns>THe workflow.</returns>
+        Workflow Get(WorkflowId workflowId);
+
+        /// <summary>
+        /// Gets a workflow along with domain/application specific data.
+        /// </summary>
+        /// <typeparam name="TExtension">The type of the workflow extension.</typeparam>
+        /// <param name="id">The id of the workflow.</param>
+        /// <returns>The workflow and associated domain/application specific data.</returns>
+        Composite<Workflow, TExtension> Get<TExtension>(WorkflowId id) where TExtension : class;
+
+        /// <summary>
+        /// Gets workflows which match the specified <paramref name="criteria" />.
+        /// </summary>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns>Workflows which match the criteria.</returns>
+        ResultPage<Workflow> Get(Criteria<WorkflowFilter> criteria);
+
+        /// <summary>
+        /// Gets workflows along with domain/application specific data, which match the specified <paramref name="criteria" />.
+        /// </summary>
+        /// <typeparam name="TExtension">The type of the workflow extension.</typeparam>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns>Workflows which match the criteria and their associated domain/application specific data.</returns>
+        ResultPage<Composite<Workflow, TExtension>> Get<TExtension>(CompositeCriteria<WorkflowFilter, TExtension> criteria) where TExtension : class;
+
+        /// <summary>
+        /// Begins a transition session for the workflow and target combination.
+        /// </summary>
+        /// <param name="workflow">The unique ID of the workflow.</param>
+        /// <param name="target">The reference to the item the workflow has been applied to.</param>
+        /// <returns>A <see cref="TransitionSessionToken"/> instance.</returns>
+        /// <remarks>This method will return a token for the workflow and target combination. This combination is significant since it is possible that
+        /// transition sessions for the workflow and target combination may exist, but a transition session need not be started for multiple targets of the same
+        /// workflow that exist in different places within the application.</remarks>
+        TransitionSessionToken BeginTransitionSession(WorkflowId workflow, Reference target);
+
+        /// <summary>
+        /// Ends a transition session for the workflow and target combination.
+        /// </summary>
+        /// <param name="workflow">The unique ID of the workflow.</param>
+        /// <param name="target">The reference to the item the workflow has been applied to.</param>
+        void EndTransitionSession(WorkflowId workflow, Reference target);
+
+        /// <summary>
+        /// Asynchronously add a workflow.
+        /// </summary>
+        /// <param name="workflow">The workflow to add.</param>
+        /// <returns>The added workflow.</returns>
+        Task<Workflow> CreateAsync(Workflow workflow);
+
+        /// <summary>
+        /// Asynchronously add a workflow along with domain/application specific data.
+        /// </summary>
+        /// <typeparam name="TExtension">The type of the workflow extension.</typeparam>
+        /// <param name="workflow">The workflow to add.</param>
+        /// <param name="extension">The associated data to be stored with the workflow.</param>
+        /// <returns>The added workflow and stored domain/application specific data.</returns>
+        Task<Composite<Workflow, TExtension>> CreateAsync<TExtension>(Workflow workflow, TExtension extension) where TExtension : class;
+
+        /// <summary>
+        /// Asynchronously delete a workflow.
+        /// </summary>
+        /// <param name="workflowId">The id of the workflow to delete.</param>
+        Task DeleteAsync(WorkflowId workflowId);
+
+        /// <summary>
+        /// Asynchronously gets a workflow.
+        /// </summary>
+        /// <param name="workflowId">The id of the workflow.</param>
+        /// <returns>THe workflow.</returns>
+        Task<Workflow> GetAsync(WorkflowId workflowId);
+
+        /// <summary>
+        /// Asynchronously gets a workflow along with domain/application specific data.
+        /// </summary>
+        /// <typeparam name="TExtension">The type of the workflow extension.</typeparam>
+        /// <param name="id">The id of the workflow.</param>
+        /// <returns>The workflow and associated domain/application specific data.</returns>
+        Task<Composite<Workflow, TExtension>> GetAsync<TExtension>(WorkflowId id) where TExtension : class;
+
+        /// <summary>
+        /// Aynchronously gets workflows which match the specified <paramref name="criteria" />.
+        /// </summary>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns>Workflows which match the criteria.</returns>
+        Task<ResultPage<Workflow>> GetAsync(Criteria<WorkflowFilter> criteria);
+
+        /// <summary>
+        /// Aynchronously gets workflows along with domain/application specific data, which match the specified <paramref name="criteria" />.
+        /// </summary>
+        /// <typeparam name="TExtension">The type of the workflow extension.</typeparam>
+        /// <param name="criteria">The criteria.</param>
+        /// <returns>Workflows which match the criteria and their associated domain/application specific data.</returns>
+        Task<ResultPage<Composite<Workflow, TExtension>>> GetAsync<TExtension>(CompositeCriteria<WorkflowFilter, TExtension> criteria) where TExtension : class;
+
+        /// <summary>
+        /// Asynchronously begins a transition session for the workflow and target combination.
+        /// </summary>
+        /// <param name="workflow">The unique ID of the workflow.</param>
+        /// <param name="target">The reference to the item the workflow has been applied to.</param>
+        /// <returns>A <see cref="TransitionSessionToken"/> instance.</returns>
+        /// <remarks>This method will return a token for the workflow and target combination. This combination is significant since it is possible that
+        /// transition sessions for the workflow and target combination may exist, but a transition session need not be started for multiple targets of the same
+        /// workflow that exist in different places within the application.</remarks>
+        Task<TransitionSessionToken> BeginTransitionSessionAsync(WorkflowId workflow, Reference target);
+
+        /// <summary>
+        /// Asynchronously ends a transition session for the workflow and target combination.
+        /// </summary>
+        /// <param name="workflow">The unique ID of the workflow.</param>
+        /// <param name="target">The reference to the item the workflow has been applied to.</param>
+        Task EndTransitionSessionAsync(WorkflowId workflow, Reference target);
+    }
+}
