@@ -1,8 +1,0 @@
-namespace EPiServer.Social.Moderation.Rest
-{
-    public static class RouteFormat
-    {
-        public const string Workflowitems = "api/workflowitems";
-        public const string Workflows = "api/workflows";
-    }
-}
