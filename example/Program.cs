@@ -53,7 +53,9 @@ namespace Example
             var item = items.Add(new WorkflowItem(workflow.Id, pending, target), token);
             var next = items.Add(new WorkflowItem(workflow.Id, workflow.Transition(item.State, new WorkflowAction("approve")), target), new Article { Author = "bob" }, token);
             workflows.EndTransitionSession(token);
-            Console.WriteLine($"Added item {item.Id} ({item.State}) and {next.Data.Id} ({next.Data.State}, by {next.Extension.Author}); session ended");
+            workflows.BeginTransitionSession(workflow.Id, target);
+            workflows.EndTransitionSession(workflow.Id, target);
+            Console.WriteLine($"Added item {item.Id} ({item.State}) and {next.Data.Id} ({next.Data.State}, by {next.Extension.Author}); session ended, by token and by workflow and target");
             Console.WriteLine($"Got item {items.Get(item.Id).State}, extension by {items.Get<Article>(next.Data.Id).Extension.Author}");
             var current = items.Get(new Criteria<WorkflowItemFilter>
             {
@@ -86,6 +88,12 @@ namespace Example
             workflows.Remove(workflow.Id);
             workflows.Remove(withExtension.Data.Id);
             Console.WriteLine("Removed the items and both workflows");
+
+            var repository = services.GetRequiredService<IWorkflowRepository>();
+            var processed = new AddWorkflowProcessor(repository).Process(new Workflow("Processed", transitions, pending));
+            Console.WriteLine($"Processor chain added workflow {processed.Id}; has state approved: {processed.HasState(approved)}");
+            new RemoveWorkflowProcessor(repository).Process(processed.Id);
+            Console.WriteLine($"Processor chain removed workflow {processed.Id}");
         }
     }
 }
