@@ -2,6 +2,7 @@
  * Builds the relative route for ending a transition session from a workflow string and a target
  * string. Both are given to the constructor and stored for Build.
  */
+using System;
 using EPiServer.Social.Common.Rest;
 
 namespace EPiServer.Social.Moderation.Rest
@@ -31,9 +32,9 @@ namespace EPiServer.Social.Moderation.Rest
         /// <returns>The built route.</returns>
         public override string Build()
         {
-            // The two strings are joined exactly as stored: workflow "w1" with target "t1" gives
-            // "api/workflows/w1/sessions?target=t1".
-            return "api/workflows/" + workflow + "/sessions?target=" + target;
+            // The target is escaped as a query value: workflow "w1" with target "t?a=1" gives
+            // "api/workflows/w1/sessions?target=t%3Fa%3D1".
+            return "api/workflows/" + workflow + "/sessions?target=" + Uri.EscapeDataString(target);
         }
     }
 }

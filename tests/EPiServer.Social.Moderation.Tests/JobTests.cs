@@ -103,6 +103,11 @@ namespace EPiServer.Social.Moderation.Tests
             workflows.BeginTransitionSession(workflow.Id, target);
             workflows.EndTransitionSession(workflow.Id, target);
             Assert.NotEqual(token.Value, workflows.BeginTransitionSession(workflow.Id, target).Value);
+
+            var page = Reference.Create("page?id=1&lang=en");
+            workflows.BeginTransitionSession(workflow.Id, page);
+            workflows.EndTransitionSession(workflow.Id, page);
+            workflows.BeginTransitionSession(workflow.Id, page);
         }
 
         [Fact]
