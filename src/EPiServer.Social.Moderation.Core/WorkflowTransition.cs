@@ -49,8 +49,8 @@ namespace EPiServer.Social.Moderation.Core
         /// <returns><see langword="true"/> if the two objects are equal, <see langword="false"/> otherwise.</returns>
         public override bool Equals(object obj)
         {
-            var state = obj as WorkflowTransition;
-            return (state != null && From == state.From && To == state.To);
+            var transition = obj as WorkflowTransition;
+            return (transition != null && From == transition.From && To == transition.To);
         }
 
         /// <summary>

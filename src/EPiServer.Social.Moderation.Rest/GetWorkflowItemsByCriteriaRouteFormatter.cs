@@ -52,10 +52,9 @@ namespace EPiServer.Social.Moderation.Rest
         /// <returns>The route formatter.</returns>
         public GetWorkflowItemsByCriteriaRouteFormatter WithState(WorkflowStateRestModel state)
         {
-            // The cast to object makes this a plain reference check, so no equality operator
-            // defined on WorkflowStateRestModel is used. A state whose Name is blank is skipped
-            // just like a null state, and only the Name is sent.
-            if ((object)state != null && !string.IsNullOrWhiteSpace(state.Name))
+            // A state whose Name is blank is skipped just like a null state, and only the Name is
+            // sent.
+            if (state != null && !string.IsNullOrWhiteSpace(state.Name))
             { 
                 queryString["state"] = state.Name;
             }

@@ -103,8 +103,8 @@ namespace EPiServer.Social.Moderation.Rest
         {
             // The workflow is adapted first because the request factory takes the request model,
             // not the domain Workflow.
-            var adaptToRoute = this.workflowAdapter.Adapt(workflowToAdd);
-            var httpRequestMessage = this.requestFactory.Create(adaptToRoute);
+            var request = this.workflowAdapter.Adapt(workflowToAdd);
+            var httpRequestMessage = this.requestFactory.Create(request);
             // Starts as null so the finally block can tell whether a response was ever received;
             // if SendAsync throws, there is no response to dispose.
             HttpResponseMessage httpResponseMessage = null;
@@ -271,8 +271,8 @@ namespace EPiServer.Social.Moderation.Rest
         {
             // The workflow id and the target reference are combined into one request model because
             // the factory's BeginTransitionSession takes a single argument.
-            var adaptToRoute = this.beginTransitionSessionAdapter.Adapt(workflow, target);
-            var httpRequestMessage = this.requestFactory.BeginTransitionSession(adaptToRoute);
+            var request = this.beginTransitionSessionAdapter.Adapt(workflow, target);
+            var httpRequestMessage = this.requestFactory.BeginTransitionSession(request);
             HttpResponseMessage httpResponseMessage = null;
             // Returned only after the handler has produced it; if the send or the handler throws,
             // the method exits through the exception instead.
@@ -372,8 +372,8 @@ namespace EPiServer.Social.Moderation.Rest
         {
             // The criteria adapter turns the criteria into the request model that the query
             // request is built from.
-            var adaptToRoute = this.workflowCriteriaAdapter.Adapt(criteria);
-            var httpRequestMessage = this.requestFactory.GetByCriteria(adaptToRoute);
+            var request = this.workflowCriteriaAdapter.Adapt(criteria);
+            var httpRequestMessage = this.requestFactory.GetByCriteria(request);
             HttpResponseMessage httpResponseMessage = null;
             ResultPage<Workflow> resultPage = null;
 
@@ -430,8 +430,8 @@ namespace EPiServer.Social.Moderation.Rest
         {
             // The generic Adapt overload is used so the composite criteria, with its TExtension
             // type, shapes the query.
-            var adaptToRoute = this.workflowCriteriaAdapter.Adapt<TExtension>(criteria);
-            var httpRequestMessage = this.requestFactory.GetByCriteria(adaptToRoute);
+            var request = this.workflowCriteriaAdapter.Adapt<TExtension>(criteria);
+            var httpRequestMessage = this.requestFactory.GetByCriteria(request);
             HttpResponseMessage httpResponseMessage = null;
             ResultPage<Composite<Workflow, TExtension>> resultPage = null;
 

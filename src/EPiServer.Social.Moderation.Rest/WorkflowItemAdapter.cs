@@ -28,18 +28,18 @@ namespace EPiServer.Social.Moderation.Rest
         /// <summary>
         /// Adapts <see cref="WorkflowItem" /> to <see cref="AddWorkflowItemRequest"/>.
         /// </summary>
-        /// <param name="workflow">The workflow item. Cannot be <c>null</c>.</param>
+        /// <param name="item">The workflow item. Cannot be <c>null</c>.</param>
         /// <param name="token">The token. Cannot be <c>null</c>.</param>
         /// <returns><see cref="AddWorkflowItemRequest"/></returns>
         /// <see cref="AddWorkflowItemRequest"/>
         /// <see cref="WorkflowItem"/>
-        public AddWorkflowItemRequest Adapt(WorkflowItem workflow, TransitionSessionToken token)
+        public AddWorkflowItemRequest Adapt(WorkflowItem item, TransitionSessionToken token)
         {
             return new AddWorkflowItemRequest()
             {
-                Workflow = Adapt(workflow.Workflow),
-                State = Adapt(workflow.State),
-                Target = Adapt(workflow.Target),
+                Workflow = Adapt(item.Workflow),
+                State = Adapt(item.State),
+                Target = Adapt(item.Target),
                 Token = Adapt(token)
             };
         }
@@ -47,17 +47,17 @@ namespace EPiServer.Social.Moderation.Rest
         /// <summary>
         /// Adapts <see cref="WorkflowItem" /> to <see cref="AddWorkflowItemRequest"/>.
         /// </summary>
-        /// <param name="workflow">The workflow item. Cannot be <c>null</c>.</param>
+        /// <param name="item">The workflow item. Cannot be <c>null</c>.</param>
         /// <returns><see cref="AddWorkflowItemRequest"/></returns>
         /// <see cref="AddWorkflowItemRequest"/>
         /// <see cref="WorkflowItem"/>
-        public AddWorkflowItemRequest Adapt(WorkflowItem workflow)
+        public AddWorkflowItemRequest Adapt(WorkflowItem item)
         {
             return new AddWorkflowItemRequest()
             {
-                Workflow = Adapt(workflow.Workflow),
-                State = Adapt(workflow.State),
-                Target = Adapt(workflow.Target)
+                Workflow = Adapt(item.Workflow),
+                State = Adapt(item.State),
+                Target = Adapt(item.Target)
             };
         }
 
