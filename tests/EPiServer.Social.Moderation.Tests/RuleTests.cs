@@ -10,7 +10,7 @@ using static EPiServer.Social.Moderation.Tests.ServiceFixture;
 namespace EPiServer.Social.Moderation.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on, part by part; none of these reach the service.
+    /// The rules that the services rest on, part by part; none of these reach the service.
     /// </summary>
     public class RuleTests
     {

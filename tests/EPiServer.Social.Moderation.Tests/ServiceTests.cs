@@ -17,14 +17,14 @@ namespace EPiServer.Social.Moderation.Tests
     }
 
     /// <summary>
-    /// One test a job of the design notes, through AddModeration against the stand-in service.
+    /// The library used as a caller uses it, through AddModeration against the stand-in service.
     /// </summary>
     [Collection("service")]
-    public class JobTests
+    public class ServiceTests
     {
         private readonly ServiceFixture service;
 
-        public JobTests(ServiceFixture service)
+        public ServiceTests(ServiceFixture service)
         {
             this.service = service;
         }
